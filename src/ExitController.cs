@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class ExitController : MonoBehaviour
+{
+    public GameObject exitScreen;
+    /// <summary>
+    /// Static, so the paused state outlives a scene reload. Reloading from the death screen sets
+    /// timeScale to 1 but leaves this flag as it was.
+    /// </summary>
+    public static bool GameIsPaused = false;
+
+    public void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            if (GameIsPaused)
+            {
+                Resume();
+            } else
+            {
+                Pause();
+            }
+        }
+    }
+
+    public void Resume()
+    {
+        exitScreen.SetActive(false);
+        Time.timeScale = 1f;
+        GameIsPaused = false;
+    }
+
+    public void Pause()
+    {
+        exitScreen.SetActive(true);
+        Time.timeScale = 0f;
+        GameIsPaused = true;
+    }
+
+    public void QuitGame()
+    {
+        Application.Quit();
+    }
+}
