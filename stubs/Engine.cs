@@ -1,0 +1,123 @@
+// A plain stand-in for the Unity engine's own side: the scene's objects, the frames that call the
+// scripts' methods by name, and plain physics (velocity moves a body; sphere contacts send messages).
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class Engine
+    {
+        public const float fixedDeltaTime = 0.02f;
+        public static readonly List<GameObject> objects = new();
+        internal static readonly List<GameObject> destroyed = new();
+        static HashSet<(Collider, Collider)> contacts = new();
+
+        /// <summary>Replaces the scene's objects with those of scene index of the build list.</summary>
+        public static void Load(int index)
+        {
+            objects.Clear();
+            destroyed.Clear();
+            contacts.Clear();
+            SceneManager.active = index;
+            SceneManager.scenes[index].build();
+            StartScripts();
+        }
+
+        public static void Frame()
+        {
+            StartScripts();
+            float step = fixedDeltaTime * Time.timeScale;
+            Time.deltaTime = step;
+            if (Time.timeScale > 0)
+            {
+                Time.time += step;
+                Send(Scripts(), "FixedUpdate");
+                Physics(step);
+            }
+            Send(Scripts(), "Update");
+            EndFrame();
+        }
+
+        /// <summary>Destroys what was destroyed and loads what was asked for since the last frame.</summary>
+        public static void EndFrame()
+        {
+            objects.RemoveAll(destroyed.Contains);
+            destroyed.Clear();
+            if (SceneManager.toLoad is int index)
+            {
+                SceneManager.toLoad = null;
+                Load(index);
+            }
+        }
+
+        static void StartScripts()
+        {
+            foreach (var script in Scripts().Where(s => !s.started))
+            {
+                script.started = true;
+                Send(new[] { script }, "Start");
+            }
+        }
+
+        static List<T> Active<T>() => objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().ToList();
+
+        static List<MonoBehaviour> Scripts() => Active<MonoBehaviour>();
+
+        static void Physics(float step)
+        {
+            foreach (var body in Active<Rigidbody>())
+            {
+                body.transform.position += body.velocity * step;
+            }
+            var colliders = Active<Collider>();
+            var touching = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    var (a, b) = (colliders[i], colliders[j]);
+                    if (a.gameObject == b.gameObject
+                        || (a.transform.position - b.transform.position).magnitude >= a.radius + b.radius)
+                    {
+                        continue;
+                    }
+                    touching.Add((a, b));
+                    if (contacts.Contains((a, b)) || a.GetComponent<Rigidbody>() == null && b.GetComponent<Rigidbody>() == null)
+                    {
+                        continue;
+                    }
+                    var scriptsA = a.gameObject.components.OfType<MonoBehaviour>().ToList();
+                    var scriptsB = b.gameObject.components.OfType<MonoBehaviour>().ToList();
+                    if (a.isTrigger || b.isTrigger)
+                    {
+                        Send(scriptsA, "OnTriggerEnter", b);
+                        Send(scriptsB, "OnTriggerEnter", a);
+                    }
+                    else
+                    {
+                        Send(scriptsA, "OnCollisionEnter", new Collision(b.gameObject));
+                        Send(scriptsB, "OnCollisionEnter", new Collision(a.gameObject));
+                    }
+                }
+            }
+            contacts = touching;
+        }
+
+        /// <summary>Calls the method of that name on each script, private ones included, as Unity does.</summary>
+        static void Send(IEnumerable<MonoBehaviour> scripts, string message, params object[] args)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            foreach (var script in scripts)
+            {
+                MethodInfo method = null;
+                for (var type = script.GetType(); method == null && type != null; type = type.BaseType)
+                {
+                    method = type.GetMethod(message, flags);
+                }
+                method?.Invoke(script, method.GetParameters().Length == 0 ? null : args);
+            }
+        }
+    }
+}
