@@ -1,5 +1,6 @@
 // A plain stand-in for the Unity engine's own side: the scene's objects, the frames that call the
-// scripts' methods by name, and plain physics (velocity moves a body; sphere contacts send messages).
+// scripts' methods by name, and plain physics (velocity and drag move a body; sphere contacts send
+// messages; no gravity, no bounce).
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -69,6 +70,7 @@ namespace UnityEngine
         {
             foreach (var body in Active<Rigidbody>())
             {
+                body.velocity *= 1 - body.drag * step;
                 body.transform.position += body.velocity * step;
             }
             var colliders = Active<Collider>();

@@ -89,6 +89,8 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
+        /// <summary>The share of its velocity that a body loses per second: it slows on the floor.</summary>
+        public float drag;
     }
 
     /// <summary>A sphere around its object's position.</summary>
