@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Console = System.Console;
-using Action = System.Action;
 
 public static class Program
 {
@@ -26,7 +25,7 @@ public static class Program
         }
     }
 
-    /// <summary>Registers the levels in build order and loads the first.</summary>
+    // Registers the levels in build order and loads the first.
     public static void Setup()
     {
         SceneManager.scenes.Clear();
@@ -90,7 +89,7 @@ public static class Program
         return prefab;
     }
 
-    /// <summary>Runs one line of input: keys held for a number of frames, or a click on a button.</summary>
+    // Runs one line of input: keys held for a number of frames, or a click on a button.
     public static void Command(string line)
     {
         var words = line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
@@ -120,24 +119,17 @@ public static class Program
     {
         var death = Object.FindObjectOfType<DeathController>();
         var exit = Object.FindObjectOfType<ExitController>();
-        var (screen, click) = button switch
-        {
-            "restart" => (death.DeathScreen, (Action)death.RestartGame),
-            "resume" => (exit.exitScreen, exit.Resume),
-            "quit" => (exit.exitScreen, exit.QuitGame),
-            _ => (null, null),
-        };
-        if (screen == null)
+        if (button is not ("restart" or "resume" or "quit"))
         {
             Console.WriteLine($"unknown word: {button}");
         }
-        else if (!screen.activeSelf)
+        else if (!(button == "restart" ? death.DeathScreen : exit.exitScreen).activeSelf)
         {
             Console.WriteLine($"the {button} button is on a hidden screen");
         }
         else
         {
-            click();
+            if (button == "restart") death.RestartGame(); else if (button == "resume") exit.Resume(); else exit.QuitGame();
             Engine.EndFrame();
         }
     }

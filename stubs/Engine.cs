@@ -15,7 +15,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> destroyed = new();
         static HashSet<(Collider, Collider)> contacts = new();
 
-        /// <summary>Replaces the scene's objects with those of scene index of the build list.</summary>
+        // Replaces the scene's objects with those of scene index of the build list.
         public static void Load(int index)
         {
             objects.Clear();
@@ -34,14 +34,14 @@ namespace UnityEngine
             if (Time.timeScale > 0)
             {
                 Time.time += step;
-                Send(Scripts(), "FixedUpdate");
+                Send(Active<MonoBehaviour>(), "FixedUpdate");
                 Physics(step);
             }
-            Send(Scripts(), "Update");
+            Send(Active<MonoBehaviour>(), "Update");
             EndFrame();
         }
 
-        /// <summary>Destroys what was destroyed and loads what was asked for since the last frame.</summary>
+        // Destroys what was destroyed and loads what was asked for since the last frame.
         public static void EndFrame()
         {
             objects.RemoveAll(destroyed.Contains);
@@ -55,7 +55,7 @@ namespace UnityEngine
 
         static void StartScripts()
         {
-            foreach (var script in Scripts().Where(s => !s.started))
+            foreach (var script in Active<MonoBehaviour>().Where(s => !s.started))
             {
                 script.started = true;
                 Send(new[] { script }, "Start");
@@ -63,8 +63,6 @@ namespace UnityEngine
         }
 
         static List<T> Active<T>() => objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().ToList();
-
-        static List<MonoBehaviour> Scripts() => Active<MonoBehaviour>();
 
         static void Physics(float step)
         {
@@ -90,24 +88,18 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    var scriptsA = a.gameObject.components.OfType<MonoBehaviour>().ToList();
-                    var scriptsB = b.gameObject.components.OfType<MonoBehaviour>().ToList();
-                    if (a.isTrigger || b.isTrigger)
+                    var trigger = a.isTrigger || b.isTrigger;
+                    foreach (var (self, other) in new[] { (a, b), (b, a) })
                     {
-                        Send(scriptsA, "OnTriggerEnter", b);
-                        Send(scriptsB, "OnTriggerEnter", a);
-                    }
-                    else
-                    {
-                        Send(scriptsA, "OnCollisionEnter", new Collision(b.gameObject));
-                        Send(scriptsB, "OnCollisionEnter", new Collision(a.gameObject));
+                        Send(self.gameObject.components.OfType<MonoBehaviour>().ToList(), trigger ? "OnTriggerEnter" : "OnCollisionEnter",
+                            trigger ? other : new Collision(other.gameObject));
                     }
                 }
             }
             contacts = touching;
         }
 
-        /// <summary>Calls the method of that name on each script, private ones included, as Unity does.</summary>
+        // Calls the method of that name on each script, private ones included, as Unity does.
         static void Send(IEnumerable<MonoBehaviour> scripts, string message, params object[] args)
         {
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;

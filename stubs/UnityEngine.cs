@@ -48,7 +48,7 @@ namespace UnityEngine
         public Transform transform { get; }
         internal readonly List<Component> components = new();
 
-        /// <summary>A prefab is kept out of the scene; Instantiate puts copies of it in.</summary>
+        // A prefab is kept out of the scene; Instantiate puts copies of it in.
         public GameObject(string name, bool prefab = false)
         {
             this.name = name;
@@ -83,28 +83,24 @@ namespace UnityEngine
         public Vector3 eulerAngles;
 
         public void Rotate(float xAngle, float yAngle, float zAngle) =>
-            eulerAngles = new Vector3((eulerAngles.x + xAngle) % 360, (eulerAngles.y + yAngle) % 360, (eulerAngles.z + zAngle) % 360);
+            eulerAngles += new Vector3(xAngle, yAngle, zAngle);
     }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        /// <summary>The share of its velocity that a body loses per second: it slows on the floor.</summary>
+        // The share of its velocity that a body loses per second: it slows on the floor.
         public float drag;
     }
 
-    /// <summary>A sphere around its object's position.</summary>
+    // A sphere around its object's position.
     public class Collider : Component
     {
         public float radius = 0.5f;
         public bool isTrigger;
     }
 
-    public class Collision
-    {
-        public GameObject gameObject { get; }
-        internal Collision(GameObject gameObject) => this.gameObject = gameObject;
-    }
+    public record Collision(GameObject gameObject);
 
     public record struct Vector3(float x, float y, float z)
     {
@@ -112,7 +108,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
     }
 
@@ -127,7 +122,6 @@ namespace UnityEngine
         public static Color black => new(0, 0, 0, 1);
     }
 
-    [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute
     {
     }
@@ -139,7 +133,7 @@ namespace UnityEngine
 
     public enum KeyCode { Escape }
 
-    /// <summary>Answers from the keys that the start holds, and presses in the current frame.</summary>
+    // Answers from the keys that the start holds, and presses in the current frame.
     public static class Input
     {
         public static readonly HashSet<string> held = new(), pressed = new();
@@ -159,10 +153,9 @@ namespace UnityEngine
     {
         static readonly System.Random random = new();
 
-        public static float Range(float minInclusive, float maxInclusive) =>
-            minInclusive + (float)random.NextDouble() * (maxInclusive - minInclusive);
+        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 
-        public static int Range(int minInclusive, int maxExclusive) => random.Next(minInclusive, maxExclusive);
+        public static int Range(int min, int maxExclusive) => random.Next(min, maxExclusive);
     }
 
     public static class Application
@@ -171,7 +164,7 @@ namespace UnityEngine
         public static void Quit() => hasQuit = true;
     }
 
-    /// <summary>Ints kept in a text file of key=value lines, read at first use.</summary>
+    // Ints kept in a text file of key=value lines, read at first use.
     public static class PlayerPrefs
     {
         static string file = "PlayerPrefs.txt";
@@ -216,7 +209,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        /// <summary>The build list: each scene's name and the code that builds its objects.</summary>
+        // The build list: each scene's name and the code that builds its objects.
         public static readonly List<(string name, Action build)> scenes = new();
         internal static int active;
         internal static int? toLoad;
@@ -227,7 +220,7 @@ namespace UnityEngine.SceneManagement
         {
             if (sceneBuildIndex < 0 || sceneBuildIndex >= scenes.Count)
             {
-                Console.Error.WriteLine($"Scene with build index {sceneBuildIndex} couldn't be loaded: it is not in the build list.");
+                Console.Error.WriteLine($"Scene {sceneBuildIndex} is not in the build list: nothing loaded.");
                 return;
             }
             toLoad = sceneBuildIndex;
