@@ -62,7 +62,8 @@ namespace UnityEngine
             }
         }
 
-        static List<T> Active<T>() => objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().ToList();
+        // The components of type T on the scene's active objects.
+        internal static List<T> Active<T>() => objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().ToList();
 
         static void Physics(float step)
         {

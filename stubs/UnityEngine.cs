@@ -25,8 +25,7 @@ namespace UnityEngine
 
         public static void Destroy(GameObject obj) => Engine.destroyed.Add(obj);
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => Engine.Active<T>().FirstOrDefault();
     }
 
     public class Component : Object
