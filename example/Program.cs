@@ -98,13 +98,15 @@ public static class Program
             Click(words[1]);
             return;
         }
-        var unknown = words.FirstOrDefault(w => !keyNames.Contains(w) && !int.TryParse(w, out _));
-        if (unknown != null)
+        int frames = 1;
+        foreach (var word in words.Where(w => !keyNames.Contains(w)))
         {
-            Console.WriteLine($"unknown word: {unknown}");
-            return;
+            if (!int.TryParse(word, out frames))
+            {
+                Console.WriteLine($"unknown word: {word}");
+                return;
+            }
         }
-        int frames = words.Where(w => int.TryParse(w, out _)).Select(int.Parse).DefaultIfEmpty(1).Last();
         Input.held.UnionWith(words);
         Input.pressed.UnionWith(words);
         for (int i = 0; i < frames && !Application.hasQuit; i++)
