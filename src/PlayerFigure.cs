@@ -6,6 +6,7 @@ public class PlayerFigure : Figure
     private int health = 5;
     public int score { get; private set; }
     private bool invincibility;
+    private int shields;
     private float horizontalInput;
     private float verticalInput;
     public GameObject effect;
@@ -94,7 +95,11 @@ public class PlayerFigure : Figure
 
     public void FeelInvincible(bool arg)
     {
-        invincibility = arg;
+        lock (this)
+        {
+            shields += arg ? 1 : -1;
+            invincibility = shields > 0;
+        }
     }
     public void GetSpeedy(float x)
     {

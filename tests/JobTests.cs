@@ -133,6 +133,9 @@ public class JobTests
         PickUp(buffs[1]);
         var invincibility = typeof(PlayerFigure).GetField("invincibility", BindingFlags.NonPublic | BindingFlags.Instance);
         Assert.True(SpinWait.SpinUntil(() => (bool)invincibility.GetValue(player), 5000));
+        buffs[1].GetComponent<ShieldBuff>().duration = 3;
+        PickUp(buffs[1]);
+        Thread.Sleep(1500);
         Hit();
         Assert.Equal(6, RedHearts);
         Assert.True(SpinWait.SpinUntil(() => !(bool)invincibility.GetValue(player), 5000));
