@@ -16,9 +16,10 @@ public class DeathController : MonoBehaviour
 
     public void RestartGame()
     {
-        // Time must be unfrozen before reloading, because timeScale carries over across scene
-        // loads.
+        // Time must be unfrozen before reloading, because timeScale and the paused flag carry over
+        // across scene loads.
         Time.timeScale = 1;
+        ExitController.GameIsPaused = false;
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 }

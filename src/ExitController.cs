@@ -4,8 +4,7 @@ public class ExitController : MonoBehaviour
 {
     public GameObject exitScreen;
     /// <summary>
-    /// Static, so the paused state outlives a scene reload. Reloading from the death screen sets
-    /// timeScale to 1 but leaves this flag as it was.
+    /// Static, so the paused state outlives a scene reload.
     /// </summary>
     public static bool GameIsPaused = false;
 
