@@ -105,8 +105,11 @@ public class PlayerFigure : Figure
     {
         // Scales acceleration, speed limit and spin together, so a factor of 2 followed by 0.5
         // returns them to their start values.
-        moveAcceleration *= x;
-        moveSpeedLimit *= x;
-        rotationSpeed *= x;
+        lock (this)
+        {
+            moveAcceleration *= x;
+            moveSpeedLimit *= x;
+            rotationSpeed *= x;
+        }
     }
 }
