@@ -6,12 +6,11 @@ public class ShieldBuff : Buff
     public float duration = 10f;
     public override async void ActivateBuff(PlayerFigure player)
     {
-        // The body runs on a thread-pool thread, not Unity's main thread. The (int) cast applies
-        // before the multiply, so 10.5 seconds becomes 10000 ms.
+        // The body runs on a thread-pool thread, not Unity's main thread.
         await Task.Run(async () =>
         {
             player.FeelInvincible(true);
-            await Task.Delay((int)duration * 1000);
+            await Task.Delay((int)(duration * 1000));
             player.FeelInvincible(false);
         });
     }

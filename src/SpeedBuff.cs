@@ -12,7 +12,7 @@ public class SpeedBuff : Buff
             // them in the end. The delay runs in real time, not game time, and is not stopped by a
             // pause.
             player.GetSpeedy(2f);
-            await Task.Delay((int)duration * 1000);
+            await Task.Delay((int)(duration * 1000));
             player.GetSpeedy(0.5f);
         });
     }
