@@ -13,17 +13,15 @@ public class LevelController : MonoBehaviour
     private void FixedUpdate()
     {
         // GetKey holds for every step the key is down, so a load can be triggered repeatedly.
-        // Pressing e on the last scene or q on the first asks for a build index that does not
-        // exist.
         if (Input.GetKey("r"))
         {
             SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
         }
-        if (Input.GetKey("e"))
+        if (Input.GetKey("e") && SceneManager.GetActiveScene().buildIndex + 1 < SceneManager.sceneCountInBuildSettings)
         {
             SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
         }
-        if (Input.GetKey("q"))
+        if (Input.GetKey("q") && SceneManager.GetActiveScene().buildIndex > 0)
         {
             SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex - 1);
         }

@@ -213,6 +213,7 @@ namespace UnityEngine.SceneManagement
         internal static int active;
         internal static int? toLoad;
 
+        public static int sceneCountInBuildSettings => scenes.Count;
         public static Scene GetActiveScene() => new(scenes[active].name, active);
 
         public static void LoadScene(int sceneBuildIndex)
