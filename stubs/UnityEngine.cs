@@ -216,14 +216,6 @@ namespace UnityEngine.SceneManagement
         public static int sceneCountInBuildSettings => scenes.Count;
         public static Scene GetActiveScene() => new(scenes[active].name, active);
 
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            if (sceneBuildIndex < 0 || sceneBuildIndex >= scenes.Count)
-            {
-                Console.Error.WriteLine($"Scene {sceneBuildIndex} is not in the build list: nothing loaded.");
-                return;
-            }
-            toLoad = sceneBuildIndex;
-        }
+        public static void LoadScene(int sceneBuildIndex) => toLoad = sceneBuildIndex;
     }
 }
