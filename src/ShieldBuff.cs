@@ -10,7 +10,9 @@ public class ShieldBuff : Buff
         await Task.Run(async () =>
         {
             player.FeelInvincible(true);
-            await Task.Delay((int)(duration * 1000));
+            // Counts the duration in steps of 0.1 s that stand still while the game is paused.
+            for (var t = 0f; t < duration; t += ExitController.GameIsPaused ? 0 : .1f)
+                await Task.Delay(100);
             player.FeelInvincible(false);
         });
     }

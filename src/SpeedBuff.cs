@@ -9,10 +9,10 @@ public class SpeedBuff : Buff
         await Task.Run(async () =>
         {
             // Doubles and then halves the movement stats, so overlapping pickups still restore
-            // them in the end. The delay runs in real time, not game time, and is not stopped by a
-            // pause.
+            // them in the end. The duration, as the shield's, stands still while the game is paused.
             player.GetSpeedy(2f);
-            await Task.Delay((int)(duration * 1000));
+            for (var t = 0f; t < duration; t += ExitController.GameIsPaused ? 0 : .1f)
+                await Task.Delay(100);
             player.GetSpeedy(0.5f);
         });
     }
