@@ -8,7 +8,7 @@ public class DeathController : MonoBehaviour
     private void FixedUpdate()
     {
         // Keeps time frozen for as long as the death screen is shown.
-        if (DeathScreen.activeSelf == true)
+        if (DeathScreen.activeSelf)
         {
             Time.timeScale = 0;
         }

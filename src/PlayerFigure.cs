@@ -32,7 +32,7 @@ public class PlayerFigure : Figure
     {
         // Hitting an enemy only spawns an effect here; the damage comes from the enemy's own
         // PushEnemy.
-        Instantiate(effect, this.transform.position, Quaternion.identity);
+        Instantiate(effect, transform.position, Quaternion.identity);
     }
 
     public override void ActivateBuff(Buff buff)
