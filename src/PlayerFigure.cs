@@ -64,16 +64,16 @@ public class PlayerFigure : Figure
         UpdateHealth(health + heal);
     }
 
-    private void UpdateHealth(int new_health)
+    private void UpdateHealth(int newHealth)
     {
         // While invincible, both damage and healing are ignored. A value above 6 is dropped as a
         // whole rather than clamped, so healing at 6 does nothing.
-        if (invincibility || new_health > 6)
+        if (invincibility || newHealth > 6)
         {
             return;
         }
 
-        health = new_health;
+        health = newHealth;
         for (int i = 0; i < hearts.Length; i++)
         {
             // Heart i is red while health is greater than i, so with health 3 hearts 0 to 2 are
@@ -93,23 +93,23 @@ public class PlayerFigure : Figure
         score += pointsAmount;
     }
 
-    public void FeelInvincible(bool arg)
+    public void FeelInvincible(bool invincible)
     {
         lock (this)
         {
-            shields += arg ? 1 : -1;
+            shields += invincible ? 1 : -1;
             invincibility = shields > 0;
         }
     }
-    public void GetSpeedy(float x)
+    public void GetSpeedy(float factor)
     {
         // Scales acceleration, speed limit and spin together, so a factor of 2 followed by 0.5
         // returns them to their start values.
         lock (this)
         {
-            moveAcceleration *= x;
-            moveSpeedLimit *= x;
-            rotationSpeed *= x;
+            moveAcceleration *= factor;
+            moveSpeedLimit *= factor;
+            rotationSpeed *= factor;
         }
     }
 }
