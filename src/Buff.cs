@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using UnityEngine;
 
 /// <summary>
@@ -6,4 +7,13 @@ using UnityEngine;
 public abstract class Buff : MonoBehaviour
 {
     public abstract void ActivateBuff(PlayerFigure player);
+
+    /// <summary>
+    /// Waits out the duration in steps of 0.1 s that stand still while the game is paused.
+    /// </summary>
+    protected static async Task WaitUnpaused(float duration)
+    {
+        for (var t = 0f; t < duration; t += ExitController.GameIsPaused ? 0 : .1f)
+            await Task.Delay(100);
+    }
 }

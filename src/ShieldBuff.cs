@@ -10,9 +10,7 @@ public class ShieldBuff : Buff
         await Task.Run(async () =>
         {
             player.FeelInvincible(true);
-            // Counts the duration in steps of 0.1 s that stand still while the game is paused.
-            for (var t = 0f; t < duration; t += ExitController.GameIsPaused ? 0 : .1f)
-                await Task.Delay(100);
+            await WaitUnpaused(duration);
             player.FeelInvincible(false);
         });
     }

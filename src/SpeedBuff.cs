@@ -9,10 +9,9 @@ public class SpeedBuff : Buff
         await Task.Run(async () =>
         {
             // Doubles and then halves the movement stats, so overlapping pickups still restore
-            // them in the end. The duration, as the shield's, stands still while the game is paused.
+            // them in the end.
             player.GetSpeedy(2f);
-            for (var t = 0f; t < duration; t += ExitController.GameIsPaused ? 0 : .1f)
-                await Task.Delay(100);
+            await WaitUnpaused(duration);
             player.GetSpeedy(0.5f);
         });
     }
