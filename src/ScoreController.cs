@@ -43,11 +43,11 @@ public class ScoreController : MonoBehaviour
     /// This runs on the object that carries this controller, so points are earned for enemies that
     /// enter its trigger collider.
     /// </summary>
-    private void OnTriggerEnter(Collider collision)
+    private void OnTriggerEnter(Collider other)
     {
         // Only the first MonoBehaviour on the hit object is checked, so EnemyFigure must come
         // first on enemies.
-        collision.gameObject.TryGetComponent(out MonoBehaviour script);
+        other.gameObject.TryGetComponent(out MonoBehaviour script);
         if (script is EnemyFigure enemy)
         {
             player.AddScore(enemy.score);
